@@ -115,6 +115,11 @@ public class JobTests : Game {
 		Assert.False(walker.face_left);
 		Assert.Equal(10, walker.rigidbody2D.velocity.x);
 		Assert.Equal(-1, walker.gfx.localScale.x);
+		walker.transform.position = new Vector3(66, 1, 0);
+		Play(30);
+		Assert.True(walker.face_left);
+		Assert.True(walker.transform.position.x < 66);
+		walker.face_left = false;
 		walker.transform.position = new Vector3(147, 1, 0);
 		Play(30);
 		Assert.True(walker.face_left);
