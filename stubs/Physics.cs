@@ -65,10 +65,8 @@ namespace UnityEngine {
 		public static RaycastHit2D BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance) {
 			Vector2 moved = origin + direction * distance;
 			foreach (BoxCollider2D c in Colliders()) {
-				if (!c.isTrigger && !(Overlap(c, origin, Vector2.zero).x >= 0 && Overlap(c, origin, Vector2.zero).y >= 0)) {
-					Vector2 o = Overlap(c, moved, size / 2);
-					if (o.x > 0 && o.y > 0) return new RaycastHit2D { collider = c };
-				}
+				Vector2 origin_depth = Overlap(c, origin, Vector2.zero), depth = Overlap(c, moved, size / 2);
+				if (!c.isTrigger && (origin_depth.x < 0 || origin_depth.y < 0) && depth.x > 0 && depth.y > 0) return new RaycastHit2D { collider = c };
 			}
 			return new RaycastHit2D();
 		}
@@ -121,14 +119,14 @@ namespace UnityEngine {
 					if (c.isTrigger || Body(c) != body) continue;
 					foreach (BoxCollider2D s in all) {
 						if (s.isTrigger || Body(s) || Apart(c, s)) continue;
-						Vector2 o2 = Overlap(c, s);
-						if (o2.x <= 0 || o2.y <= 0) continue;
+						Vector2 depth = Overlap(c, s);
+						if (depth.x <= 0 || depth.y <= 0) continue;
 						Vector3 pos = body.transform.position;
-						if (o2.x < o2.y) {
-							pos.x += c.transform.position.x < s.transform.position.x ? -o2.x : o2.x;
+						if (depth.x < depth.y) {
+							pos.x += c.transform.position.x < s.transform.position.x ? -depth.x : depth.x;
 							body.velocity.x = 0;
 						} else {
-							pos.y += c.transform.position.y < s.transform.position.y ? -o2.y : o2.y;
+							pos.y += c.transform.position.y < s.transform.position.y ? -depth.y : depth.y;
 							body.velocity.y = 0;
 						}
 						body.transform.position = pos;
@@ -140,8 +138,8 @@ namespace UnityEngine {
 			for (int i = 0; i < all.Count; i++) {
 				for (int j = i + 1; j < all.Count; j++) {
 					Rigidbody2D a = Body(all[i]), b = Body(all[j]);
-					Vector2 o3 = Overlap(all[i], all[j]);
-					if ((a || b) && a != b && !Apart(all[i], all[j]) && o3.x >= 0 && o3.y >= 0) now.Add(Tuple.Create(all[i], all[j]));
+					Vector2 depth = Overlap(all[i], all[j]);
+					if ((a || b) && a != b && !Apart(all[i], all[j]) && depth.x >= 0 && depth.y >= 0) now.Add(Tuple.Create(all[i], all[j]));
 				}
 			}
 			foreach (Tuple<BoxCollider2D, BoxCollider2D> p in now) {
