@@ -283,10 +283,8 @@ public class scr_player : MonoBehaviour {
 	}
 
 	public void OnCollisionExit2D(Collision2D coll) {
-		if (!grounded) {
-			rightwall = false;
-			leftwall = false;
-		}
+		rightwall = false;
+		leftwall = false;
 	}
 
 	/// <summary>

@@ -15,6 +15,11 @@ public class JobTests : Game {
 		Assert.True(@global.player_left);
 		Assert.Equal(-1, Player.transform.localScale.x);
 		Assert.Equal(true, Player.animator.values["running"]);
+		// Having landed, air force still pushes either way once it leaves the ground.
+		Play(1, "jump");
+		Play(5);
+		Play(1, "left");
+		Assert.Equal(-2.4f, Player.rigidbody2D.velocity.x, 3);
 	}
 
 	[Fact]
