@@ -1,14 +1,11 @@
 using System;
-using UnityScript.Lang;
 using UnityEngine;
-using System.Runtime.CompilerServices;
 using UnityEngine.UI;
 
 /// <summary>
 /// Static state shared by every script in the scene; nothing here resets on a level reload unless
 /// another script writes it again.
 /// </summary>
-[System.Serializable]
 public class @global : MonoBehaviour
 {
     [NonSerialized] public static float level_bottom = 40;
@@ -36,6 +33,4 @@ public class @global : MonoBehaviour
     /// </summary>
     [NonSerialized] public static float damage_time = -10;
     [NonSerialized] public static bool say_quote;
-
-    public @global() {}
 }

@@ -1,15 +1,9 @@
-using System;
-using System.Linq;
-using UnityScript.Lang;
 using UnityEngine;
-using System.Runtime.CompilerServices;
-using UnityEngine.UI;
 
 /// <summary>
 /// Boss driven by animation events: attacks, tossing enemies, firing and phase changes are all
 /// called from the Animator.
 /// </summary>
-[System.Serializable]
 public class scr_boss1 : MonoBehaviour
 {
     public Transform eye;

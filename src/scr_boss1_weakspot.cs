@@ -1,19 +1,12 @@
-using System;
-using UnityScript.Lang;
 using UnityEngine;
-using System.Runtime.CompilerServices;
-using UnityEngine.UI;
 
 /// <summary>
 /// Removes one boss hp each time a layer-14 body hits it, at most once per second.
 /// </summary>
-[System.Serializable]
 public class scr_boss1_weakspot : MonoBehaviour
 {
     public scr_boss1 scr;
     private float last_hit;
-
-    public scr_boss1_weakspot() {}
 
     public void OnCollisionEnter2D(Collision2D coll) {
         if (coll.gameObject.layer == 14)

@@ -1,10 +1,5 @@
-using System;
-using UnityScript.Lang;
 using UnityEngine;
-using System.Runtime.CompilerServices;
-using UnityEngine.UI;
 
-[System.Serializable]
 public class scr_camera : MonoBehaviour
 {
     public Transform bg1;
@@ -14,8 +9,6 @@ public class scr_camera : MonoBehaviour
     private Vector2 shake;
     private Vector3 bg1_basepos;
     private Vector3 bg2_basepos;
-
-    public scr_camera() {}
 
     /// <summary>
     /// Stores how far each background sits from the camera, so later the vertical parallax adds on

@@ -1,13 +1,8 @@
-using System;
-using UnityScript.Lang;
 using UnityEngine;
-using System.Runtime.CompilerServices;
-using UnityEngine.UI;
 
 /// <summary>
 /// A cloud that drifts right in its parent's local space and wraps from 0.7 back to -0.7.
 /// </summary>
-[System.Serializable]
 public class scr_cloud : MonoBehaviour
 {
     public Sprite[] clouds;

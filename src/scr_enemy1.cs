@@ -1,14 +1,9 @@
-using System;
-using UnityScript.Lang;
 using UnityEngine;
-using System.Runtime.CompilerServices;
-using UnityEngine.UI;
 
 /// <summary>
 /// type 0 walks, type 1 shoots, type 2 breaks into rock parts when hit while flying. Phase 0 is
 /// normal, 1 is swallowed, 2 is thrown or dead.
 /// </summary>
-[System.Serializable]
 public class scr_enemy1 : MonoBehaviour
 {
     public int type;

@@ -1,10 +1,5 @@
-using System;
-using UnityScript.Lang;
 using UnityEngine;
-using System.Runtime.CompilerServices;
-using UnityEngine.UI;
 
-[System.Serializable]
 public class scr_enemy_bullet : MonoBehaviour
 {
     public int damage;

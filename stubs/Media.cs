@@ -87,9 +87,3 @@ namespace UnityEngine.UI {
 		public float fillAmount = 1;
 	}
 }
-
-namespace UnityScript.Lang {
-	/// <summary>Stands in for the UnityScript runtime library: the scripts only name its namespace.</summary>
-	class Extensions {
-	}
-}
