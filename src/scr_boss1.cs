@@ -50,13 +50,9 @@ public class scr_boss1 : MonoBehaviour
     public void LateUpdate() {
         // The eye looks toward the player, clamped to 0.23 local units; for example, 14 units
         // apart divided by 70 gives 0.2.
-        float eye_x = -Mathf.Max(-0.23f, Mathf.Min(0.23f, (this.eye.parent.position.x - @global.pref_player.position.x) / 70));
         Vector3 eyepos = this.eye.localPosition;
-        eyepos.x = eye_x;
-        this.eye.localPosition = eyepos;
-        float eye_y = -Mathf.Max(-0.23f, Mathf.Min(0.23f, (this.eye.parent.position.y - @global.pref_player.position.y) / 70));
-        eyepos = this.eye.localPosition;
-        eyepos.y = eye_y;
+        eyepos.x = -Mathf.Max(-0.23f, Mathf.Min(0.23f, (this.eye.parent.position.x - @global.pref_player.position.x) / 70));
+        eyepos.y = -Mathf.Max(-0.23f, Mathf.Min(0.23f, (this.eye.parent.position.y - @global.pref_player.position.y) / 70));
         this.eye.localPosition = eyepos;
         if (this.phase == 1)
         {
@@ -177,7 +173,7 @@ public class scr_boss1 : MonoBehaviour
         pos.z = 0;
         this.henemy.position = pos;
         this.henemy.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-        if (!(this.henemy.position.x >= @global.pref_player.position.x))
+        if (this.henemy.position.x < @global.pref_player.position.x)
         {
             this.henemyscr.face_left = false;
         }

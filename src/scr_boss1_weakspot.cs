@@ -11,7 +11,7 @@ public class scr_boss1_weakspot : MonoBehaviour
     public void OnCollisionEnter2D(Collision2D coll) {
         if (coll.gameObject.layer == 14)
         {
-            if (!(this.last_hit >= (Time.time - 1)))
+            if (this.last_hit < (Time.time - 1))
             {
                 this.scr.hp -= 1;
                 this.last_hit = Time.time;

@@ -31,7 +31,7 @@ public class scr_camera : MonoBehaviour
 
         Vector2 player_vel = @global.pref_player.rigidbody2D.velocity;
         // Only a fall lowers the target; for example, falling at -20 drops the view by 5 units.
-        if (!(player_vel.y >= 0))
+        if (player_vel.y < 0)
         {
             offset.y += (player_vel.y / 4);
         }
@@ -40,13 +40,10 @@ public class scr_camera : MonoBehaviour
         Vector3 pos = this.transform.position;
         // Smoothing depends on the frame rate; at 60 fps each frame closes about 8% of the gap.
         pos.x = Mathf.Lerp(this.transform.position.x, target.x, (Time.deltaTime * 5));
-        this.transform.position = pos;
-        float new_y = Mathf.Lerp(this.transform.position.y, (target.y + 3), (Time.deltaTime * 5));
-        pos = this.transform.position;
-        pos.y = new_y;
+        pos.y = Mathf.Lerp(this.transform.position.y, (target.y + 3), (Time.deltaTime * 5));
         this.transform.position = pos;
         // The camera never goes below level_bottom + 20.
-        if (!(this.transform.position.y >= (@global.level_bottom + 20)))
+        if (this.transform.position.y < (@global.level_bottom + 20))
         {
             pos = this.transform.position;
             pos.y = @global.level_bottom + 20;

@@ -31,12 +31,9 @@ public class scr_cloud : MonoBehaviour
     public void Reset() {
         Vector3 pos = this.transform.localPosition;
         pos.x = -0.7f;
-        this.transform.localPosition = pos;
         // Random.Range with floats accepts its bounds in either order, so y falls between 0.1 and
         // 0.43.
-        float new_y = UnityEngine.Random.Range(0.43f, 0.1f);
-        pos = this.transform.localPosition;
-        pos.y = new_y;
+        pos.y = UnityEngine.Random.Range(0.43f, 0.1f);
         this.transform.localPosition = pos;
         var rend = (SpriteRenderer)this.GetComponent("SpriteRenderer");
         rend.sprite = this.clouds[UnityEngine.Random.Range(0, 4)];

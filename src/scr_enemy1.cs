@@ -43,7 +43,7 @@ public class scr_enemy1 : MonoBehaviour
         this.shoot_time = (Time.time + 1);
         if (@global.pref_player)
         {
-            if (!(@global.pref_player.position.x <= this.transform.position.x))
+            if (@global.pref_player.position.x > this.transform.position.x)
             {
                 this.face_left = false;
                 Vector3 scale = this.gfx.localScale;
@@ -117,7 +117,7 @@ public class scr_enemy1 : MonoBehaviour
 
                 if (this.face_left)
                 {
-                    if (!(@global.pref_player.position.x <= this.transform.position.x))
+                    if (@global.pref_player.position.x > this.transform.position.x)
                     {
                         Vector3 scale = this.gfx.localScale;
                         scale.x = -1;
@@ -128,7 +128,7 @@ public class scr_enemy1 : MonoBehaviour
 
                 if (!this.face_left)
                 {
-                    if (!(@global.pref_player.position.x >= this.transform.position.x))
+                    if (@global.pref_player.position.x < this.transform.position.x)
                     {
                         Vector3 scale = this.gfx.localScale;
                         scale.x = 1;
@@ -138,7 +138,7 @@ public class scr_enemy1 : MonoBehaviour
                 }
             }
 
-            if (!(Time.time <= (this.quote_time + this.quote_delay)))
+            if (Time.time > (this.quote_time + this.quote_delay))
             {
                 this.audio.PlayOneShot(this.idle_sounds[UnityEngine.Random.Range(0, this.idle_sounds.Length)], 1);
                 this.quote_time = Time.time;
@@ -150,7 +150,7 @@ public class scr_enemy1 : MonoBehaviour
         {
             // For 0.15 s after being swallowed it halves its local offset each step, which pulls
             // it into its parent.
-            if (!(this.phase_time <= Time.time))
+            if (this.phase_time > Time.time)
             {
                 this.transform.localPosition /= 2;
                 Vector3 angles = this.transform.localEulerAngles;
@@ -181,17 +181,17 @@ public class scr_enemy1 : MonoBehaviour
         }
 
         // Falling 20 units below level_bottom destroys the object.
-        if (!(this.transform.position.y >= (@global.level_bottom - 20)))
+        if (this.transform.position.y < (@global.level_bottom - 20))
         {
             UnityEngine.Object.Destroy(this.gameObject);
         }
 
         // One second after being thrown, the body moves to layer 17 and can no longer knock other
         // enemies down.
-        if (!(this.corpse_timer <= 0))
+        if (this.corpse_timer > 0)
         {
             this.corpse_timer -= Time.fixedDeltaTime;
-            if (!(this.corpse_timer > 0))
+            if (this.corpse_timer <= 0)
             {
                 this.gameObject.layer = 17;
             }
@@ -211,22 +211,16 @@ public class scr_enemy1 : MonoBehaviour
                     coll.rigidbody.fixedAngle = false;
                     Vector2 other_vel = coll.rigidbody.velocity;
                     other_vel.y = 15;
-                    coll.rigidbody.velocity = other_vel;
-                    float other_x = (coll.transform.position.x - this.transform.position.x) * 10;
-                    other_vel = coll.rigidbody.velocity;
-                    other_vel.x = other_x;
+                    other_vel.x = (coll.transform.position.x - this.transform.position.x) * 10;
                     coll.rigidbody.velocity = other_vel;
                     // The int overload of Random.Range gives values from -500 up to 499 even with
                     // the bounds reversed.
-                    coll.rigidbody.angularVelocity = ((float)UnityEngine.Random.Range(500, -500));
+                    coll.rigidbody.angularVelocity = UnityEngine.Random.Range(500, -500);
                     Vector2 own_vel = this.rigidbody2D.velocity;
                     own_vel.y = 30;
+                    own_vel.x = (this.transform.position.x - coll.transform.position.x) * 2;
                     this.rigidbody2D.velocity = own_vel;
-                    float own_x = (this.transform.position.x - coll.transform.position.x) * 2;
-                    own_vel = this.rigidbody2D.velocity;
-                    own_vel.x = own_x;
-                    this.rigidbody2D.velocity = own_vel;
-                    UnityEngine.Object.Instantiate(this.hit, (Vector3)coll.contacts[0].point, this.hit.rotation);
+                    UnityEngine.Object.Instantiate(this.hit, coll.contacts[0].point, this.hit.rotation);
                     @global.say_quote = true;
                     this.audio.PlayOneShot(this.voice_hit[UnityEngine.Random.Range(0, this.voice_hit.Length)], 1);
                     if (this.type == 2)
@@ -253,7 +247,7 @@ public class scr_enemy1 : MonoBehaviour
         {
             // Swallowing needs layer 13 with player_aim set to 1, the source above this enemy, and
             // nothing already held in swallowed_enemy.
-            if (!(other.transform.position.y <= this.transform.position.y) && !@global.swallowed_enemy)
+            if (other.transform.position.y > this.transform.position.y && !@global.swallowed_enemy)
             {
                 this.phase = 1;
                 this.phase_time = (Time.time + 0.15f);
@@ -273,19 +267,17 @@ public class scr_enemy1 : MonoBehaviour
 
         // Contact damage comes only from an enemy that can still act, on layer 12, and a hit
         // within the last 2 seconds is ignored.
-        if (other.gameObject.tag == "player" && this.gameObject.layer == 12 && !(@global.damage_time >= (Time.time - 2)))
+        if (other.gameObject.tag == "player" && this.gameObject.layer == 12 && @global.damage_time < (Time.time - 2))
         {
             @global.player_life -= this.damage;
             @global.lifebar.fillAmount = (@global.player_life / 100);
             Vector2 player_vel = @global.pref_player.rigidbody2D.velocity;
             player_vel.y = 15;
-            @global.pref_player.rigidbody2D.velocity = player_vel;
-            player_vel = @global.pref_player.rigidbody2D.velocity;
             player_vel.x = 0;
             @global.pref_player.rigidbody2D.velocity = player_vel;
             @global.damage_time = Time.time;
             // Life reaching exactly 0 does not reload the level; only a value below 0 does.
-            if (!(@global.player_life >= 0))
+            if (@global.player_life < 0)
             {
                 Application.LoadLevel(Application.loadedLevel);
             }

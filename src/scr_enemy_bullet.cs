@@ -23,18 +23,16 @@ public class scr_enemy_bullet : MonoBehaviour
     public void OnTriggerEnter2D(Collider2D other) {
         if (other.gameObject.tag == "player")
         {
-            if (!(@global.damage_time >= (Time.time - 2)))
+            if (@global.damage_time < (Time.time - 2))
             {
                 @global.player_life -= this.damage;
                 @global.lifebar.fillAmount = (@global.player_life / 100);
                 Vector2 player_vel = @global.pref_player.rigidbody2D.velocity;
                 player_vel.y = 15;
-                @global.pref_player.rigidbody2D.velocity = player_vel;
-                player_vel = @global.pref_player.rigidbody2D.velocity;
                 player_vel.x = 0;
                 @global.pref_player.rigidbody2D.velocity = player_vel;
                 @global.damage_time = Time.time;
-                if (!(@global.player_life >= 0))
+                if (@global.player_life < 0)
                 {
                     Application.LoadLevel(Application.loadedLevel);
                 }

@@ -91,7 +91,7 @@ public class scr_player : MonoBehaviour {
 			}
 			// Box cast of 0.1 units below the body keeps the grounded animation on for small gaps
 			// or bumps where the foot trigger briefly loses contact.
-			if (!grounded && animgrounded && !(bool) Physics2D.BoxCast(transform.position, new Vector2(1.8f,5.55f), 0, new Vector2(0,-1), 0.1f)) {
+			if (!grounded && animgrounded && !Physics2D.BoxCast(transform.position, new Vector2(1.8f,5.55f), 0, new Vector2(0,-1), 0.1f)) {
 				animator.SetBool("grounded", false);
 				animgrounded = false;
 
@@ -131,7 +131,7 @@ public class scr_player : MonoBehaviour {
 			if (Input.GetButtonDown("Fire")) {
 				// Shots are accepted only when more than shoot_delay seconds have passed since the
 				// last one.
-				if (!(last_shot >= Time.time - @global.shoot_delay)) {
+				if (last_shot < Time.time - @global.shoot_delay) {
 					if (@global.swallowed_enemy) Instantiate(shot2, cane.position, shot.rotation); else Instantiate(shot, cane.position, shot.rotation);
 					last_shot = Time.time;
 					if (!@global.player_left && @global.player_aim == 0) {
@@ -223,7 +223,7 @@ public class scr_player : MonoBehaviour {
 	public void FixedUpdate () {
 		if (!prevgrounded && grounded) audio.PlayOneShot(snd_land, .4f);
 		// Movement input is locked during a swallow and for 0.5 s after damage.
-		if (Time.time > (swallow_time + swallow_delay) && !(@global.damage_time >= Time.time - .5f)) {
+		if (Time.time > (swallow_time + swallow_delay) && @global.damage_time < Time.time - .5f) {
 
 			// Holding Jump adds player_jump/10 every physics step for 0.2 s after takeoff, so
 			// longer presses jump higher.
@@ -298,8 +298,7 @@ public class scr_player : MonoBehaviour {
 		enemyScale.x = @global.swallowed_enemy.localScale.x*2;
 		enemyScale.y = @global.swallowed_enemy.localScale.y*2;
 		@global.swallowed_enemy.localScale = enemyScale;
-		System.Type type = typeof(Rigidbody2D);
-		Rigidbody2D rbody = @global.swallowed_enemy.gameObject.AddComponent(type) as Rigidbody2D;
+		Rigidbody2D rbody = @global.swallowed_enemy.gameObject.AddComponent(typeof(Rigidbody2D)) as Rigidbody2D;
 		Collider2D ccoll = @global.swallowed_enemy.GetComponent("Collider2D") as Collider2D;
 		if (@global.swallowed_enemy.gameObject.layer == 16) ccoll.enabled = true;
 		scr_enemy1 escr = ccoll.gameObject.GetComponent(typeof(scr_enemy1)) as scr_enemy1;

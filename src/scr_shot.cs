@@ -17,7 +17,7 @@ public class scr_shot : MonoBehaviour {
 			transform.eulerAngles = leftAngles;
 		}
 		// Converts the shot's z angle from degrees to radians for the particle rotation.
-		psystem.startRotation = (-transform.eulerAngles.z)*.017453292f;
+		psystem.startRotation = (-transform.eulerAngles.z)*Mathf.Deg2Rad;
 		psystem.Emit(1);
 		Destroy(gameObject, 2);
 		// Shot keeps its offset from the player and follows it for its 2 s life.

@@ -74,6 +74,8 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
+		public const float Deg2Rad = (float) Math.PI / 180;
+
 		public static float Min(float a, float b) {
 			return Math.Min(a, b);
 		}
